@@ -52,6 +52,13 @@ public class PopupsManager : BaseGenericSingleton<PopupsManager>
         // The win popup is force-hidden whenever a level starts loading, so it never carries over
         // into the next scene.
         ScenesManager.Instance.LevelStartLoading += this.ScenesManager_StartLevelLoading;
+        this.outOfCoinsPopup.BuyCoinsButtonClick += this.OutOfCoinsPopup_BuyCoinsButtonClick;
+        this.outOfCoinsPopupFirstTime.BuyCoinsButtonClick += this.OutOfCoinsPopup_BuyCoinsButtonClick;
+    }
+
+    private void OutOfCoinsPopup_BuyCoinsButtonClick()
+    {
+        this.buyCoinsPopup.Show(PurchaseSource.NoCoinsSplash);
     }
 
     private void ScenesManager_StartLevelLoading()

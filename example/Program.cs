@@ -1,0 +1,54 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+
+/// <summary>
+/// The player's part: starts the game, then reads commands from standard input, one a line:
+/// key KEYCODE, click OBJECT, wait SECONDS, screen.
+/// </summary>
+public static class Program
+{
+    public static void Main()
+    {
+        Scenes.Start();
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            var words = line.Trim().Split(new[] { ' ' }, 2);
+            var argument = words.Length > 1 ? words[1] : string.Empty;
+            switch (words[0])
+            {
+                case "key":
+                    Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), argument));
+                    Engine.Frame();
+                    break;
+                case "click":
+                    var target = GameObject.Find(argument);
+                    if (target == null)
+                    {
+                        Console.WriteLine("No active object named " + argument);
+                    }
+                    else
+                    {
+                        target.SendMessage("OnClick");
+                    }
+                    break;
+                case "wait":
+                    Engine.Run(float.Parse(argument, CultureInfo.InvariantCulture));
+                    break;
+                case "screen":
+                    Console.WriteLine("Scene: " + Application.loadedLevelName);
+                    foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
+                    {
+                        Console.WriteLine(label.name + ": " + label.text);
+                    }
+                    break;
+                case "":
+                    break;
+                default:
+                    Console.WriteLine("Unknown command: " + words[0]);
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+public class AudioManager : BaseGenericSingleton<AudioManager>
+{
+    public void ChangePlaylist(string playlistName)
+    {
+        MasterAudio.ChangePlaylistByName(playlistName);
+    }
+}

@@ -1,0 +1,4 @@
+public class Bet
+{
+    public long MaxBet { get; set; }
+}

@@ -16,12 +16,4 @@ public class UIBridge : MonoBehaviour
     {
         Instance = this;
     }
-
-    protected void OnDestroy()
-    {
-        if (Instance == this)
-        {
-            Instance = null;
-        }
-    }
 }

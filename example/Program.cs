@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -38,6 +39,8 @@ public static class Program
                     break;
                 case "screen":
                     Console.WriteLine("Scene: " + Application.loadedLevelName);
+                    var roots = UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Where(t => t.parent == null);
+                    Console.WriteLine("Objects: " + string.Join(", ", roots.Select(t => t.name)));
                     foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
                     {
                         Console.WriteLine(label.name + ": " + label.text);

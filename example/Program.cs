@@ -9,9 +9,12 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-    public static void Main()
+    /// <summary>
+    /// The player's platform may be named first, e.g. WP8Player for the Windows Phone player.
+    /// </summary>
+    public static void Main(string[] args)
     {
-        Scenes.Start();
+        Scenes.Start(args.Length > 0 ? (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[0]) : RuntimePlatform.MetroPlayerX86);
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -31,7 +34,7 @@ public static class Program
                     }
                     else
                     {
-                        target.SendMessage("OnClick");
+                        Engine.Click(target);
                     }
                     break;
                 case "wait":

@@ -14,8 +14,6 @@ public class Diamonds
         NextLevelBonus = nextLevelBonus;
     }
 
-    public long Amount { get; private set; }
-
     public int CurrentLevel { get; private set; }
 
     /// <summary>
@@ -46,9 +44,6 @@ public class Diamonds
                     break;
                 case GameLogic.GameClassBonus.cbBigBetlevel:
                     logic.Bet.MaxBet = bonus.value;
-                    break;
-                case GameLogic.GameClassBonus.cbExp:
-                    Amount = bonus.value;
                     break;
             }
         }

@@ -152,11 +152,11 @@ public class MinigamesTests
         Play.Start();
         ScenesManager.Instance.LoadScene("WheelOfFortune");
         Engine.Run(3f);
-        var circle = GameObject.Find("WheelCircle3");
+        var circle = GameObject.Find("WheelCircle2");
         Engine.Logged.Clear();
         TweenRotationZ.Begin(circle, 5f, -729f);
         Engine.Run(6f);
         Assert.Equal(351.0, circle.transform.localEulerAngles.z, 2);
-        Assert.Equal(41, Engine.Logged.Count(l => l == "MasterAudio.PlaySound: Wheel Rotation Loop"));
+        Assert.Equal(49, Engine.Logged.Count(l => l == "MasterAudio.PlaySound: Wheel Rotation Loop"));
     }
 }

@@ -8,9 +8,9 @@ using Xunit;
 /// </summary>
 internal static class Play
 {
-    public static void Start()
+    public static void Start(RuntimePlatform platform = RuntimePlatform.MetroPlayerX86)
     {
-        Scenes.Start();
+        Scenes.Start(platform);
         Engine.Run(0.5f);
     }
 
@@ -18,7 +18,7 @@ internal static class Play
     {
         var target = GameObject.Find(name);
         Assert.True(target != null, "no active object named " + name);
-        target.SendMessage("OnClick");
+        Engine.Click(target);
     }
 
     public static void LoadGame(int number)

@@ -85,16 +85,12 @@ public class PopupsTests
         Assert.False(Popups.adModePopup.IsShowing);
     }
 
-    [Theory]
-    [InlineData(false, 0)]
-    [InlineData(true, 500)]
-    public void GiftButtonAddsTheGiftWhenThereIsACoinsController(bool coinsController, long coins)
+    [Fact]
+    public void GiftButtonInAGameAddsTheGiftAndHides()
     {
         Play.Start();
-        if (coinsController)
-        {
-            new GameObject("UIBridge").AddComponent<UIBridge>().coinsController = new GameObject("Coins").AddComponent<CoinsController>();
-        }
+        Play.LoadGame(1);
+        var coins = GameContext.GameLogic.Coins + 500;
         var gift = Find<GiftPopup>("GiftPopup");
 
         gift.Show();
@@ -272,14 +268,14 @@ public class PopupsTests
         Assert.True(box.IsOpened);
         Assert.Equal("200", Find<UILabel>("DoublerCoins").text);
         Assert.True(GameObject.Find("Box1Coins") != null);
+        Play.Click("Box1");
+        Assert.Equal("200", Find<UILabel>("DoublerCoins").text);
         Play.Click("Box2");
         Assert.True(GameObject.Find("Box2Loss") != null);
         Assert.True(GameObject.Find("Box2Coins") == null);
+        Play.Click("Box3");
+        Assert.False(Find<GameBoxView>("Box3").IsOpened);
 
-        box.IsEnabled = false;
-        Assert.False(box.GetComponent<Collider>().enabled);
-        box.GetComponent<Collider>().enabled = true;
-        Assert.True(box.IsEnabled);
         Find<GameBoxView>("Box3").OpenWin(0.5f);
         Assert.Equal(0.5f, Find<Transform>("Box3Coins").localScale.x);
     }

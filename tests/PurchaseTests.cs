@@ -58,6 +58,7 @@ public class PurchaseTests
     [Fact]
     public void APurchasePaidButNeverFulfilledIsFulfilledAtTheNextStart()
     {
+        Play.Start();
         LeaveUnfulfilled("coins_3");
         Play.Start();
 
@@ -105,31 +106,29 @@ public class PurchaseTests
     }
 
     [Fact]
-    public void PhoneManagerPricesFromItsTestingXmlAndFulfilsOnlyPaidPurchases()
+    public void OnThePhoneAPaidPackIsFulfilledWhileUnpaidAndUnlistedOnesFail()
     {
-        Play.Start();
-        var phone = new WindowsPhonePurchaseManager(true);
-        var bought = new List<string>();
-        phone.PurchasedProduct += (s, e) => bought.Add(e.Id);
-        Assert.Equal("", phone.GetProductPriceById("coins_1"));
+        Play.Start(RuntimePlatform.WP8Player);
+        Popups.buyCoinsPopup.Show(PurchaseSource.Menu);
+        Assert.Equal("$6.99", Text("BuyCoins1Price"));
 
-        phone.Start();
-        phone.Purchase("coins_2");
+        Play.Click("BuyCoins6");
         Phone.setPurchasesPaid(true);
         try
         {
-            phone.Purchase("coins_3");
+            PaymentManager.Instance.Purchase("fruit_time_1", PurchaseSource.Menu);
+            Popups.buyCoinsPopup.Show(PurchaseSource.Menu);
+            Play.Click("BuyCoins4");
         }
         finally
         {
             Phone.setPurchasesPaid(false);
         }
 
-        Assert.True(phone.IsInited);
-        Assert.Equal("$6.99", phone.GetProductPriceById(phone.Coins_6));
-        Assert.Contains("SlibBridge.SendEvent: Failed to purchase product, 107", Engine.Logged);
+        Assert.Equal(2, Engine.Logged.FindAll(l => l == "SlibBridge.SendEvent: Failed to purchase product, 107").Count);
         Assert.Contains("WinPhoneStore.reportProductFulfillment: coins_3", Engine.Logged);
-        Assert.Equal(new[] { "coins_3" }, bought);
+        Assert.Equal(60000, GameContext.GameLogic.Coins);
+        Assert.True(Popups.purchaseConfirmationPopup.IsShowing);
     }
 
     [Fact]

@@ -55,6 +55,10 @@ namespace DoubleGame
 		private void OnFinish()
 		{
 			isPlaying = false;
+			foreach (var box in boxes)
+			{
+				box.IsEnabled = false;
+			}
 			EventHandler<MiniGameFinishEventArgs> handler = Finish;
 			if (handler != null)
 			{
@@ -65,15 +69,13 @@ namespace DoubleGame
 		#region Handlers
 
 		/// <summary>
-		/// Boxes already opened, and any box once the game is over, ignore taps.
+		/// An opened box is turned off, and so is every box once the game is over, so that they take
+		/// no more taps.
 		/// </summary>
 		private void Box_Click(object sender, EventArgs e)
 		{
 			var box = (GameBoxView)sender;
-			if (!isPlaying || box.IsOpened)
-			{
-				return;
-			}
+			box.IsEnabled = false;
 			if (MathUtility.GetRandom(0, 2) == 0)
 			{
 				coins *= 2;

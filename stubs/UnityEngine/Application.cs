@@ -22,7 +22,7 @@ namespace UnityEngine
 
         public static RuntimePlatform platform
         {
-            get { return RuntimePlatform.MetroPlayerX86; }
+            get { return Engine.Platform; }
         }
 
         public static string streamingAssetsPath

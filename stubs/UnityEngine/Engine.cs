@@ -16,6 +16,11 @@ namespace UnityEngine
 
         public static readonly List<string> Logged = new List<string>();
 
+        /// <summary>
+        /// The player the game runs as, for Application.platform.
+        /// </summary>
+        public static RuntimePlatform Platform;
+
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<AsyncOperation> operations = new List<AsyncOperation>();
@@ -36,7 +41,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Quits the running world (OnApplicationQuit, then every object destroyed) and clears time,
-        /// input, scenes, PlayerPrefs and the log.
+        /// input, scenes, PlayerPrefs, the log and the player's platform.
         /// </summary>
         public static void Reset()
         {
@@ -60,6 +65,7 @@ namespace UnityEngine
             Resources.cache.Clear();
             Application.loadedLevelName = string.Empty;
             Logged.Clear();
+            Platform = RuntimePlatform.MetroPlayerX86;
         }
 
         public static void RegisterScene(string name, Action build)
@@ -96,6 +102,18 @@ namespace UnityEngine
         public static void PressKey(KeyCode key)
         {
             keys.Add(key);
+        }
+
+        /// <summary>
+        /// Sends OnClick as NGUI's raycast would: not to an object whose collider is off.
+        /// </summary>
+        public static void Click(GameObject target)
+        {
+            var collider = target.GetComponent<Collider>();
+            if (collider == null || collider.enabled)
+            {
+                target.SendMessage("OnClick");
+            }
         }
 
         public static void Run(float seconds)

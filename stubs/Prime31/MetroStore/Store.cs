@@ -1,6 +1,6 @@
 // Stand-in for Prime31's Windows Store plugin (no live store here): the listing comes only from a
 // testing licence file in the CurrentAppSimulator format, the licence check refuses, and purchases
-// are unpaid unless a test calls setPurchasesPaid(true).
+// are unpaid unless a test calls setPurchasesPaid(true) and the product is listed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -57,12 +57,13 @@ namespace Prime31.MetroStore
         }
 
         /// <summary>
-        /// A paid purchase gets a new transaction id and stays unfulfilled until reported.
+        /// A paid purchase of a listed product gets a new transaction id and stays unfulfilled until
+        /// reported.
         /// </summary>
         public static void requestProductPurchase(string productId, Action<PurchaseResults, Exception> completionHandler)
         {
             var results = new PurchaseResults { status = ProductPurchaseStatus.NotPurchased };
-            if (purchasesPaid)
+            if (purchasesPaid && listing != null && listing.productListings.ContainsKey(productId))
             {
                 results.status = ProductPurchaseStatus.Succeeded;
                 results.transactionId = Guid.NewGuid();

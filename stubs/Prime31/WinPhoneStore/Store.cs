@@ -1,6 +1,6 @@
 // Stand-in for Prime31's Windows Phone store plugin (no live store here): the listing comes only from
 // testing ProductListings XML, the licence check refuses, and purchases fail unless a test calls
-// setPurchasesPaid(true).
+// setPurchasesPaid(true) and the product is listed.
 using System;
 using System.Xml.Linq;
 using UnityEngine;
@@ -48,13 +48,14 @@ namespace Prime31.WinPhoneStore
         }
 
         /// <summary>
-        /// A paid purchase answers with a receipt (here only the product id), an unpaid one with an
-        /// exception.
+        /// A paid purchase of a listed product answers with a receipt (here only the product id), any
+        /// other with an exception.
         /// </summary>
         public static void requestProductPurchase(string productId, Action<string, Exception> completionHandler)
         {
-            Debug.Log("WinPhoneStore.requestProductPurchase: " + productId + ", " + (purchasesPaid ? "paid" : "not paid"));
-            if (purchasesPaid)
+            var paid = purchasesPaid && listing != null && listing.productListings.ContainsKey(productId);
+            Debug.Log("WinPhoneStore.requestProductPurchase: " + productId + ", " + (paid ? "paid" : "not paid"));
+            if (paid)
             {
                 completionHandler(productId, null);
             }

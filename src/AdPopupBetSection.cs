@@ -11,7 +11,7 @@ public class AdPopupBetSection : AdPopup
 	public override void Show()
 	{
 		base.Show();
-		UIBridge.Instance.betController.ShowHidingAnimation();
+		UIBridge.Instance.betController.StopHidingAnimation();
 	}
 
 	protected override Texture2D GetTexture()
@@ -25,6 +25,6 @@ public class AdPopupBetSection : AdPopup
 	public override void Hide()
 	{
 		base.Hide();
-		UIBridge.Instance.betController.StopHidingAnimation();
+		UIBridge.Instance.betController.ShowHidingAnimation();
 	}
 }

@@ -18,6 +18,8 @@ public class BetPopup : AnimatedPopup
 	{
 		if(IsShowing && showTime > 0f && Time.time - startTime > showTime)
 		{
+			// IsShowing stays true while the hide animation plays, so the timer is stopped to hide once.
+			startTime = float.PositiveInfinity;
 			Hide();
 		}
 	}

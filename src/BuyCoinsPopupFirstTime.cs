@@ -36,12 +36,13 @@ public class BuyCoinsPopupFirstTime : AnimatedPopup
     {
         base.Start();
         EventDelegate.Set(this.freeButton.onClick, new EventDelegate.Callback(this.BuyCoins));
-        // The manager is cached in Start, so it is null if Show runs before Start.
         this.manager = PaymentManager.Instance;
     }
 
     public override void Show()
     {
+        // Show may run before Start, so the manager is fetched here too.
+        this.manager = PaymentManager.Instance;
         if (this.manager.IsInited)
         {
             // The label order runs the same way as the SKUs here, Coins_1 to coins1Label, which is

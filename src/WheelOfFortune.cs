@@ -94,6 +94,8 @@ public class WheelOfFortune : MinigameController
 	public override void StartMiniGameWithAds()
 	{
 		currentMode = Mode.Game;
+		// No prize in this mode: a coin prize of an earlier round must not be reported again.
+		coins = 0;
         labels.SetActive(false);
         stars.SetActive(true);
 		StartCoroutine(Intro());

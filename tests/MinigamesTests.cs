@@ -131,6 +131,23 @@ public class MinigamesTests
     }
 
     [Fact]
+    public void WheelInGameModeReportsNoPrizeAfterACoinsRound()
+    {
+        StartTheWheel(true);
+        Play.Click("WheelSpin");
+        Engine.Run(30f);
+        var reported = -1L;
+        MinigameController.Instance.Hided += coins => reported = coins;
+        MinigameController.Instance.StartMiniGameWithAds();
+        Engine.Run(3f);
+        Play.Click("WheelSpin");
+        Engine.Run(10f);
+        Play.Click("BonusGameClose");
+        Engine.Run(1f);
+        Assert.Equal(0, reported);
+    }
+
+    [Fact]
     public void DoublerResultReachesTheReloadedGamesCoins()
     {
         Play.Start();

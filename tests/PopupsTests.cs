@@ -49,20 +49,21 @@ public class PopupsTests
     }
 
     [Fact]
-    public void BetSectionAdUsesTheIconAndHoldsTheBetHidingWhileOpen()
+    public void BetSectionAdUsesTheIconAndPausesTheBetHidingWhileOpen()
     {
         Play.Start();
         Play.LoadGame(1);
         var hiding = UIBridge.Instance.betController.GetComponent<Animation>();
+        hiding.Play();
 
         Popups.adPopupBetSection.Show(false, AdPopup.AdShowingMode.Bet);
 
         var texture = Find<UITexture>("AdPopupBetSectionTexture");
         Assert.Same(SlibBridge.Instance.LastSyncInfo.texture, texture.mainTexture);
         Assert.Equal(new[] { 300, 300 }, new[] { texture.width, texture.height });
-        Assert.True(hiding.isPlaying);
-        Play.Click("AdPopupBetSectionButton");
         Assert.False(hiding.isPlaying);
+        Play.Click("AdPopupBetSectionButton");
+        Assert.True(hiding.isPlaying);
         Assert.Contains("SlibBridge.LaunchSync: False", Engine.Logged);
     }
 
@@ -160,6 +161,8 @@ public class PopupsTests
     public void BetPopupShowsBetAndCrystalsUntilShowTimeAfterTheLastCall()
     {
         Play.Start();
+        var hided = 0;
+        Popups.betPopup.Hided += () => hided++;
         Popups.betPopup.Show("100", "5");
         Engine.Run(2f);
         Popups.betPopup.Show("200", "6");
@@ -170,6 +173,7 @@ public class PopupsTests
         Assert.True(Popups.betPopup.IsShowing);
         Engine.Run(1.6f);
         Assert.False(Popups.betPopup.IsShowing);
+        Assert.Equal(1, hided);
     }
 
     [Fact]

@@ -135,6 +135,9 @@ public class PurchaseTests
     public void FirstTimeBuyCoinsShowsPricesAndItsFreeButtonRaisesTheClickAndHides()
     {
         Play.Start();
+        var unstarted = ((GameObject)UnityEngine.Object.Instantiate(Popups.buyCoinsPopupFirstTime.gameObject)).GetComponent<BuyCoinsPopupFirstTime>();
+        unstarted.Show();
+        Assert.True(unstarted.IsShowing);
         var popup = Popups.buyCoinsPopupFirstTime;
         var clicks = 0;
         popup.BuyCoinsButtonClick += () => clicks++;

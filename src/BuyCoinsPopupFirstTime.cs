@@ -36,12 +36,11 @@ public class BuyCoinsPopupFirstTime : AnimatedPopup
     {
         base.Start();
         EventDelegate.Set(this.freeButton.onClick, new EventDelegate.Callback(this.BuyCoins));
-        this.manager = PaymentManager.Instance;
     }
 
     public override void Show()
     {
-        // Show may run before Start, so the manager is fetched here too.
+        // Fetched here, not in Start: Show may run before Start.
         this.manager = PaymentManager.Instance;
         if (this.manager.IsInited)
         {

@@ -34,7 +34,7 @@ public class AnimatedPopup : MonoBehaviour
     {
         if (this.closeButton != null)
         {
-            EventDelegate.Set(this.closeButton.onClick, new EventDelegate.Callback(this.Hide));
+            EventDelegate.Set(this.closeButton.onClick, this.Hide);
         }
     }
 

@@ -91,8 +91,8 @@ public class BonusGamePopup : MonoBehaviour
 
     protected virtual void Start()
     {
-        GameObjectUtility.SetEventDelegate(this.closeButton, new EventDelegate.Callback(this.OnCloseButtonClick));
-        GameObjectUtility.SetEventDelegate(this.installButton, new EventDelegate.Callback(this.OnInstallButtonClick));
+        GameObjectUtility.SetEventDelegate(this.closeButton, this.OnCloseButtonClick);
+        GameObjectUtility.SetEventDelegate(this.installButton, this.OnInstallButtonClick);
     }
 
     protected virtual void OnCloseButtonClick()

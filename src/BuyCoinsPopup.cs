@@ -47,7 +47,7 @@ public class BuyCoinsPopup : AnimatedPopup
     {
         if (this.closeButton != null)
         {
-            EventDelegate.Set(this.closeButton.onClick, new EventDelegate.Callback(this.CloseButtonClick));
+            EventDelegate.Set(this.closeButton.onClick, this.CloseButtonClick);
         }
         PaymentManager manager = PaymentManager.Instance;
         // The button and SKU indices run in opposite directions: button 1 buys Coins_6 and button
@@ -112,18 +112,16 @@ public class BuyCoinsPopup : AnimatedPopup
 
     private void BuyCoins(UILabel label, string sku)
     {
-        PaymentManager instance = PaymentManager.Instance;
         // The analytics event name comes from the label's current text, which is the displayed
         // price, not the SKU.
         this.SendEvent(label);
-        instance.Purchase(sku, this.currentSource);
+        PaymentManager.Instance.Purchase(sku, this.currentSource);
         this.Hide();
     }
 
     private void InitializeLabel(string sku, UILabel label)
     {
-        string productPriceById = PaymentManager.Instance.GetProductPriceById(sku);
-        label.text = productPriceById;
+        label.text = PaymentManager.Instance.GetProductPriceById(sku);
     }
 
     private void SendEvent(UILabel label)

@@ -35,7 +35,7 @@ public class BuyCoinsPopupFirstTime : AnimatedPopup
     protected override void Start()
     {
         base.Start();
-        EventDelegate.Set(this.freeButton.onClick, new EventDelegate.Callback(this.BuyCoins));
+        EventDelegate.Set(this.freeButton.onClick, this.BuyCoins);
     }
 
     public override void Show()
@@ -77,8 +77,7 @@ public class BuyCoinsPopupFirstTime : AnimatedPopup
     {
         if (this.manager.IsInited)
         {
-            string productPriceById = this.manager.GetProductPriceById(sku);
-            label.text = productPriceById;
+            label.text = this.manager.GetProductPriceById(sku);
         }
     }
 }

@@ -10,8 +10,7 @@ public class GameFeaturesPopup : AnimatedPopup
         base.Start();
         // The key is per scene, so ticking "don't show" suppresses the popup only in the currently
         // loaded scene.
-        bool flag = PlayerPrefs.GetInt(this.GetPlayerPrefsKey(), 0) > 0;
-        if (!flag)
+        if (PlayerPrefs.GetInt(this.GetPlayerPrefsKey(), 0) <= 0)
         {
             this.Show();
         }

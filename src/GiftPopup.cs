@@ -14,7 +14,7 @@ public class GiftPopup : AnimatedPopup
     protected override void Start()
     {
         base.Start();
-        EventDelegate.Set(this.button.onClick, new EventDelegate.Callback(this.ButtonClick));
+        EventDelegate.Set(this.button.onClick, this.ButtonClick);
         // The label is set once in Start. Changing gift later would not update it.
         this.giftLabel.text = this.gift.ToString();
     }

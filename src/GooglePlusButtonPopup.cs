@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -60,7 +59,7 @@ public class GooglePlusButtonPopup : AnimatedPopup
             string link = "https://market.android.com/details?id=" + SlibBridge.GetPackageName();
             this.plusButton = new AN_PlusButton(link, AN_PlusBtnSize.SIZE_STANDARD, AN_PlusBtnAnnotation.ANNOTATION_BUBBLE);
             this.UpdateButtonPosition();
-            this.plusButton.ButtonClicked += new Action(this.ButtonClicked);
+            this.plusButton.ButtonClicked += this.ButtonClicked;
         }
         this.plusButton.Show();
     }
@@ -89,13 +88,13 @@ public class GooglePlusButtonPopup : AnimatedPopup
     {
         // The handler unsubscribes itself, so step 3 opens only after a click-triggered hide and
         // not after a later close.
-        this.Hided -= new Action(this.ShowNextStep);
+        this.Hided -= this.ShowNextStep;
         this.step3Popup.Show();
     }
 
     private void ButtonClicked()
     {
-        this.Hided += new Action(this.ShowNextStep);
+        this.Hided += this.ShowNextStep;
         this.Hide();
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class GooglePlusPopup : MonoBehaviour
@@ -23,7 +22,7 @@ public class GooglePlusPopup : MonoBehaviour
     protected void Start()
     {
         // Step 2 follows step 1 on every hide of step 1. Step 3 is opened from elsewhere.
-        this.step1.Hided += new Action(this.step2.Show);
+        this.step1.Hided += this.step2.Show;
     }
 
     public void Show()

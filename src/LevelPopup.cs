@@ -74,7 +74,7 @@ public class LevelPopup : MonoBehaviour
 
     protected void Awake()
     {
-        this.assetsBundlesManager = BaseGenericSingleton<ResourcesManager>.Instance.assetsBundlesManager;
+        this.assetsBundlesManager = ResourcesManager.Instance.assetsBundlesManager;
     }
 
     public void ButtonOnClick()
@@ -109,12 +109,12 @@ public class LevelPopup : MonoBehaviour
         // resources is used.
         if (asyncTask == null)
         {
-            splash = BaseGenericSingleton<ResourcesManager>.Instance.Load("DefaultSplash") as GameObject;
+            splash = ResourcesManager.Instance.Load("DefaultSplash") as GameObject;
         }
         else
         {
             yield return asyncTask;
-            splash = (asyncTask.asset as GameObject);
+            splash = asyncTask.asset as GameObject;
         }
         if (splash != null)
         {
@@ -131,17 +131,12 @@ public class LevelPopup : MonoBehaviour
     {
         // The coroutine runs on the manager because Hide deactivates this object, which would stop
         // any coroutine running on it before the game load step.
-        CoroutineAction action = new CoroutineAction(PopupsManager.Instance, this.Hide());
-        FunctionalityAction action2 = new FunctionalityAction(delegate()
+        CoroutineAction hide = new CoroutineAction(PopupsManager.Instance, this.Hide());
+        FunctionalityAction loadGame = new FunctionalityAction(delegate()
         {
             ScenesManager.Instance.LoadGame(this.currentGame);
         });
-        LinearMultyAction execution = new LinearMultyAction(new ExecutingAction[]
-		{
-			action,
-			action2
-		});
-        execution.Execute();
+        new LinearMultyAction(hide, loadGame).Execute();
     }
 
     public void Show(Diamonds diamonds)

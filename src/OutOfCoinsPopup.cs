@@ -11,19 +11,16 @@ public class OutOfCoinsPopup : AnimatedPopup
     protected override void Start()
     {
         base.Start();
-        EventDelegate.Set(this.buyCoinsButton.onClick, new EventDelegate.Callback(this.BuyCoinsClick));
+        EventDelegate.Set(this.buyCoinsButton.onClick, this.BuyCoinsClick);
     }
 
     private void BuyCoinsClick()
     {
         // The click event fires only after the hide coroutine finishes, so listeners never see
         // this popup still on screen.
-        LinearMultyAction linearMultyAction = new LinearMultyAction(new ExecutingAction[]
-		{
-			new CoroutineAction(this, this.HideCoroutine()),
-			new FunctionalityAction(new Action(this.OnButtonClick))
-		});
-        linearMultyAction.Execute();
+        new LinearMultyAction(
+            new CoroutineAction(this, this.HideCoroutine()),
+            new FunctionalityAction(this.OnButtonClick)).Execute();
     }
 
     private void OnButtonClick()

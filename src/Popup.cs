@@ -28,13 +28,11 @@ public class Popup : MonoBehaviour
     {
         // A single shared delegate replaces every tween's existing finish callbacks. Each
         // finishing tween calls OnTweenFinish, so Hided can fire once per tween.
-        EventDelegate eventDelegate = new EventDelegate(new EventDelegate.Callback(this.OnTweenFinish));
-        UITweener[] array = this.tweens;
-        for (int i = 0; i < array.Length; i++)
+        EventDelegate eventDelegate = new EventDelegate(this.OnTweenFinish);
+        foreach (UITweener tween in this.tweens)
         {
-            UITweener uITweener = array[i];
-            uITweener.onFinished.Clear();
-            uITweener.onFinished.Add(eventDelegate);
+            tween.onFinished.Clear();
+            tween.onFinished.Add(eventDelegate);
         }
     }
 
@@ -54,11 +52,9 @@ public class Popup : MonoBehaviour
             this.IsShowing = false;
             if (this.tweens.Length > 0 && this.reverseTweenOnHide)
             {
-                UITweener[] array = this.tweens;
-                for (int i = 0; i < array.Length; i++)
+                foreach (UITweener tween in this.tweens)
                 {
-                    UITweener uITweener = array[i];
-                    uITweener.Play(false);
+                    tween.Play(false);
                 }
             }
             else
@@ -86,12 +82,10 @@ public class Popup : MonoBehaviour
         {
             this.IsShowing = true;
             this.view.SetActive(true);
-            UITweener[] array = this.tweens;
-            for (int i = 0; i < array.Length; i++)
+            foreach (UITweener tween in this.tweens)
             {
-                UITweener uITweener = array[i];
-                uITweener.ResetToBeginning();
-                uITweener.Play(true);
+                tween.ResetToBeginning();
+                tween.Play(true);
             }
         }
         // The timer restarts even when the popup is already showing, so calling Show again extends

@@ -33,12 +33,12 @@ public abstract class MinigameController : MonoBehaviour
 	/// <summary>
 	/// Reports the coin total the mini-game ended with; zero when nothing was won.
 	/// </summary>
-	protected void OnHided(long obj)
+	protected void OnHided(long coins)
 	{
 		Action<long> handler = Hided;
 		if (handler != null)
 		{
-			handler(obj);
+			handler(coins);
 		}
 	}
 

@@ -34,7 +34,7 @@ public class MinigamesManager : BaseGenericSingleton<MinigamesManager>
 		{
 			// Subscribed before loading so a load that completes synchronously still advances the
 			// chain.
-			controller.LevelLoaded += SceneLoadingController_LevelLoaded;
+			controller.LevelLoaded += ScenesManager_LevelLoaded;
 			
 			if(string.IsNullOrEmpty(scene))
 			{
@@ -50,10 +50,10 @@ public class MinigamesManager : BaseGenericSingleton<MinigamesManager>
 
 		#region Handlers
 
-		void SceneLoadingController_LevelLoaded()
+		void ScenesManager_LevelLoaded()
 		{
 			// Unsubscribed first so later scene loads do not advance this chain again.
-			controller.LevelLoaded -= SceneLoadingController_LevelLoaded;
+			controller.LevelLoaded -= ScenesManager_LevelLoaded;
 			InvokeNextActions();
 		}
 		#endregion
@@ -78,16 +78,16 @@ public class MinigamesManager : BaseGenericSingleton<MinigamesManager>
 		/// </summary>
 		public override void Execute()
 		{
-			MinigameController advController = MinigameController.Instance;
-			advController.Hided += AdvertisementController_Hided;
+			MinigameController controller = MinigameController.Instance;
+			controller.Hided += MinigameController_Hided;
 
 			switch (currentMode)
 			{
 			case MinigamesMode.Coins:
-				advController.StartMiniGameWithoutAds();
+				controller.StartMiniGameWithoutAds();
 				break;
 			case MinigamesMode.Ad:
-				advController.StartMiniGameWithAds();
+				controller.StartMiniGameWithAds();
 				break;
 			default:
 				throw new ArgumentOutOfRangeException();
@@ -102,7 +102,7 @@ public class MinigamesManager : BaseGenericSingleton<MinigamesManager>
 		/// Coins is read later by the chain's AddCoins step, so it must be stored before the next
 		/// actions run.
 		/// </summary>
-		private void AdvertisementController_Hided(long coinsValue)
+		private void MinigameController_Hided(long coinsValue)
 		{
 			this.Coins = coinsValue;
 			InvokeNextActions();
@@ -155,13 +155,13 @@ public class MinigamesManager : BaseGenericSingleton<MinigamesManager>
 
 			// The result is applied only after the game scene reloads, so the coins controller of
 			// the reloaded scene receives it.
-			ScenesManager.Instance.LevelLoaded += SceneLoadingController_LevelLoaded;
+			ScenesManager.Instance.LevelLoaded += ScenesManager_LevelLoaded;
 			ScenesManager.Instance.LoadCurrentGameScene();
 		}
 
-		private void SceneLoadingController_LevelLoaded()
+		private void ScenesManager_LevelLoaded()
 		{
-			ScenesManager.Instance.LevelLoaded -= SceneLoadingController_LevelLoaded;
+			ScenesManager.Instance.LevelLoaded -= ScenesManager_LevelLoaded;
 			UIBridge.Instance.coinsController.FinishDoubler(finishCoins);
 		}
 
@@ -239,7 +239,7 @@ public class MinigamesManager : BaseGenericSingleton<MinigamesManager>
 
 	private string GetBonusGameScene(MinigamesMode mode)
 	{
-		List<string> games = GetLoadedeGames(mode);
+		List<string> games = GetLoadedGames(mode);
 
 		var unplayed = new List<string>();
 		foreach (var game in games)
@@ -267,7 +267,7 @@ public class MinigamesManager : BaseGenericSingleton<MinigamesManager>
 
 
 
-	private List<string> GetLoadedeGames(MinigamesMode mode)
+	private List<string> GetLoadedGames(MinigamesMode mode)
 	{
 		var result = new List<string>();
 

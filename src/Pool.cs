@@ -4,13 +4,13 @@ using UnityEngine;
 /// <summary>
 /// Reuses instances per prefab; an object is handed out again only while it reports FreeToUse.
 /// </summary>
-public class Pool<TPullableObject> where TPullableObject : MonoBehaviour, IPoolable 
+public class Pool<TPoolableObject> where TPoolableObject : MonoBehaviour, IPoolable 
 {
-    private readonly List<TPullableObject> objects;
+    private readonly List<TPoolableObject> objects;
 
     public Pool(int capacity)
     {
-        objects = new List<TPullableObject>(capacity);
+        objects = new List<TPoolableObject>(capacity);
     }
 
     public void Clear()
@@ -22,33 +22,33 @@ public class Pool<TPullableObject> where TPullableObject : MonoBehaviour, IPoola
     /// Picks the first free instance of the same prefab, or creates and keeps a new one; Use is
     /// called on it either way.
     /// </summary>
-    public TPullableObject GetObject(GameObject prefab, GameObject parent = null)
+    public TPoolableObject GetObject(GameObject prefab, GameObject parent = null)
     {
         var isFound = false;
-        var pullableObject = (TPullableObject)null;
-        foreach (var childPullableObject in objects)
+        TPoolableObject poolableObject = null;
+        foreach (var childPoolableObject in objects)
         {
-            if (childPullableObject.FreeToUse && childPullableObject.Prefab == prefab)
+            if (childPoolableObject.FreeToUse && childPoolableObject.Prefab == prefab)
             {
                 isFound = true;
-                pullableObject = childPullableObject;
+                poolableObject = childPoolableObject;
                 break;
             }
         }
         if (!isFound)
         {
-            pullableObject = Create(prefab, parent);
-            objects.Add(pullableObject);
+            poolableObject = Create(prefab, parent);
+            objects.Add(poolableObject);
         }
-        pullableObject.Use();
-        return pullableObject;
+        poolableObject.Use();
+        return poolableObject;
     }
 
     /// <summary>
     /// With a parent, NGUITools.AddChild places the instance under it; the prefab must carry a
-    /// TPullableObject or the next lines fail.
+    /// TPoolableObject or the next lines fail.
     /// </summary>
-    private TPullableObject Create(GameObject prefab, GameObject parent = null)
+    private TPoolableObject Create(GameObject prefab, GameObject parent = null)
     {
         GameObject instantiatedGameObject;
         if (parent == null)
@@ -59,7 +59,7 @@ public class Pool<TPullableObject> where TPullableObject : MonoBehaviour, IPoola
         {
             instantiatedGameObject = NGUITools.AddChild(parent, prefab);
         }
-        TPullableObject component = instantiatedGameObject.GetComponent<TPullableObject>();
+        TPoolableObject component = instantiatedGameObject.GetComponent<TPoolableObject>();
         component.Prefab = prefab;
         return component;
     }

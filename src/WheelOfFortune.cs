@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class WheelOfFortune : MinigameController
 {
-	private enum Circle21
+	private enum Circle1And2
 	{
 		Coins1,
 		Coins2,
@@ -108,9 +108,9 @@ public class WheelOfFortune : MinigameController
 		Hide();
 	}
 
-	private void WinPopup_HideWinPopup()
+	private void WinPopup_Hided()
 	{
-		winPopup.Hided -= WinPopup_HideWinPopup;
+		winPopup.Hided -= WinPopup_Hided;
 		Hide();
 	}
 	#endregion
@@ -119,7 +119,7 @@ public class WheelOfFortune : MinigameController
 
 	private IEnumerator ActivateCircle1()
 	{
-		yield return StartCoroutine(RotateCircle2Coroutine(Circle21.Arrow));
+		yield return StartCoroutine(RotateCircle2Coroutine(Circle1And2.Arrow));
 
 		mainAnimation.Play("ActiveCircle1");
 		MasterAudio.PlaySound("Wheel Stop Sound");
@@ -140,7 +140,7 @@ public class WheelOfFortune : MinigameController
 
 	private IEnumerator ActivateMegaBonus()
 	{
-		yield return StartCoroutine(RotateCircle1Coroutine(Circle21.Arrow));
+		yield return StartCoroutine(RotateCircle1Coroutine(Circle1And2.Arrow));
 
 		mainAnimation.Play("ActiveMegaBonus");
 
@@ -202,7 +202,7 @@ public class WheelOfFortune : MinigameController
 	{
 		yield return StartCoroutine(ActivateCircle1());
 
-		Circle21 element = MathUtility.SelectRandomValue(Circle21.Coins1, Circle21.Coins2, Circle21.Coins3);
+		Circle1And2 element = MathUtility.SelectRandomValue(Circle1And2.Coins1, Circle1And2.Coins2, Circle1And2.Coins3);
 
 		yield return StartCoroutine(RotateCircle1Coroutine(element));
 
@@ -211,7 +211,7 @@ public class WheelOfFortune : MinigameController
 
 	private IEnumerator CoinsOnCircle2()
 	{
-		Circle21 element = MathUtility.SelectRandomValue(Circle21.Coins1, Circle21.Coins2, Circle21.Coins3);
+		Circle1And2 element = MathUtility.SelectRandomValue(Circle1And2.Coins1, Circle1And2.Coins2, Circle1And2.Coins3);
 
 		yield return StartCoroutine(RotateCircle2Coroutine(element));
 
@@ -260,7 +260,7 @@ public class WheelOfFortune : MinigameController
 
 	private IEnumerator Intro()
 	{
-		BaseGenericSingleton<AudioManager>.Instance.ChangePlaylist("Wheel Of Fortune");
+		AudioManager.Instance.ChangePlaylist("Wheel Of Fortune");
 		button.isEnabled = false;
 
 		Initialize(GameContext.GameLogic.Bet.MaxBet);
@@ -272,7 +272,7 @@ public class WheelOfFortune : MinigameController
 		button.isEnabled = true;
 	}
 
-	private IEnumerator RotateCircle1Coroutine(Circle21 element)
+	private IEnumerator RotateCircle1Coroutine(Circle1And2 element)
 	{
 		// Total spin time; StartTween spends one second on wind-up and one on the final settle.
 		float time = UnityEngine.Random.Range(5, 7.5f);
@@ -282,7 +282,7 @@ public class WheelOfFortune : MinigameController
 
 		switch (element)
 		{
-			case Circle21.Coins1:
+			case Circle1And2.Coins1:
 
 				angle += MathUtility.SelectRandomValue(-120, -30, 60, 150, 240);
 				// The prize is assigned here, before the spin finishes, and is what WinCoins later
@@ -290,19 +290,19 @@ public class WheelOfFortune : MinigameController
 				coins = prizes[3];
 
 				break;
-			case Circle21.Coins2:
+			case Circle1And2.Coins2:
 
 				angle += MathUtility.SelectRandomValue(-150, -60, 30, 120);
 				coins = prizes[4];
 
 				break;
-			case Circle21.Coins3:
+			case Circle1And2.Coins3:
 
 				angle += MathUtility.SelectRandomValue(-90, 0, 180);
 				coins = prizes[5];
 
 				break;
-			case Circle21.Arrow:
+			case Circle1And2.Arrow:
 
 				angle += 90;
 				// Arrow carries no prize itself; it points inward to the next circle.
@@ -317,32 +317,32 @@ public class WheelOfFortune : MinigameController
 		yield return StartCoroutine(StartTween(circle1, time, angle));
 	}
 
-	private IEnumerator RotateCircle2Coroutine(Circle21 element)
+	private IEnumerator RotateCircle2Coroutine(Circle1And2 element)
 	{
 		float time = UnityEngine.Random.Range(5, 7.5f);
 		float angle = -720;
 
 		switch (element)
 		{
-			case Circle21.Coins1:
+			case Circle1And2.Coins1:
 
 				angle += MathUtility.SelectRandomValue(-135, -120, -75, -30, 30, 75, 120);
 				coins = prizes[0];
 
 				break;
-			case Circle21.Coins2:
+			case Circle1And2.Coins2:
 
 				angle += MathUtility.SelectRandomValue(-150, -105, -45, 15, 60, 105);
 				coins = prizes[1];
 
 				break;
-			case Circle21.Coins3:
+			case Circle1And2.Coins3:
 
 				angle += MathUtility.SelectRandomValue(-120, -60, -15, 45, 135, 195);
 				coins = prizes[2];
 
 				break;
-			case Circle21.Arrow:
+			case Circle1And2.Arrow:
 
 				angle += MathUtility.SelectRandomValue(-180, -90, 0, 90, 180);
 				coins = 0;
@@ -432,6 +432,6 @@ public class WheelOfFortune : MinigameController
 		MasterAudio.PlaySound("Wheel Stop Sound");
 
 		winPopup.Show(coins);
-		winPopup.Hided += WinPopup_HideWinPopup;
+		winPopup.Hided += WinPopup_Hided;
 	}
 }
